@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Conveyor : SpecialComponentBase
+{
+    public float sideAndSpeed;
+    protected override void OnInit()
+    {
+    }
+    protected override void OnPlaying()
+    {
+    }
+    private void OnCollisionStay2D(Collision2D other)
+    {
+        // The sign of sideAndSpeed sets the direction; zero means nothing moves.
+        if(sideAndSpeed > 0f)
+        {
+            // The move uses the other object's own right, so a rotated or flipped object slides
+            // along its own axis.
+            other.transform.Translate(Vector3.right * sideAndSpeed * Time.deltaTime);
+        }
+        else if(sideAndSpeed != 0f)
+        {
+            other.transform.Translate(Vector3.left * Mathf.Abs(sideAndSpeed) * Time.deltaTime);
+        }
+    }
+}

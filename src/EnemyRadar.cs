@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class EnemyRadar : MonoBehaviour
+{
+    private EnemyGuard parentConstructor;
+
+    private void Start()
+    {
+        parentConstructor = gameObject.GetComponentInParent<EnemyGuard>();
+    }
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        if (other.gameObject.CompareTag("MC"))
+        {
+            Vector2 _directionTowast = other.transform.position - parentConstructor.transform.position;
+            _directionTowast.Normalize();
+            parentConstructor.directionChasing = _directionTowast;
+            parentConstructor.isChasing = true;
+            
+            EnemyGuardAnimator.PlayAnimationChasing();
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.CompareTag("MC"))
+        {
+            parentConstructor.isChasing = false;
+            
+            EnemyGuardAnimator.PlayAnimationWalk();
+        }
+    }
+    
+}

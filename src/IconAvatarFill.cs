@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows a cooldown fill that stays frozen; nothing here increases iconFillValue after a reset.
+/// </summary>
+public class IconAvatarFill : SpecialComponentBase
+{
+    float iconFillValue;
+    public float timeCooldown;
+
+    public Image iconAvatar;
+
+    protected override void OnInit()
+    {
+        iconFillValue = timeCooldown;
+    }
+
+    protected override void OnPlaying()
+    {
+        // timeCooldown must be non-zero or the fill divides by zero.
+        iconAvatar.fillAmount = iconFillValue / timeCooldown;
+    }
+
+    public void ResetFillValue()
+    {
+        iconFillValue = 0;
+    }
+}
