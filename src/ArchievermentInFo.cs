@@ -26,7 +26,7 @@ public class ArchievermentInFoBase
     public float numberOfCollected;
     public bool isComplete;
     public bool isDone;
-    public TypeOfRequest itemType;
+    public AchievementController.TypeOfRequest itemType;
     /// <summary>
     /// Reward amount of the current tier, paid as gold or premium depending on itemType.
     /// </summary>

@@ -3,6 +3,11 @@ using System.IO;
 
 using UnityEngine;
 
+public enum TypeOfPrice {
+    Gold,
+    IAP
+}
+
 [System.Serializable]
 public class CharacterInFoBase {
     public string characterName;

@@ -18,10 +18,8 @@ public class ItemIAP : MonoBehaviour
 
     private void Start()
     {
-        // Both components must be on this same GameObject, or PurchesPack fails with a null
-        // reference.
-        soundEffectConstructor = this.gameObject.GetComponent<SoundEffectManager>();
-        shopContainerConstructor = this.gameObject.GetComponent<ShopContainer>();
+        soundEffectConstructor = SoundEffectManager.Instance;
+        shopContainerConstructor = ShopContainer.Instance;
 
         txtDisplayNumber.text = numberOfPack.ToString();
         // Numbers print unformatted; a price of 0.99 shows as "0.99$".

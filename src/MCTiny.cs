@@ -56,10 +56,10 @@ public class MCTiny : SpecialComponentBase
     //Shrink character
     private void OnScaleToTinySize(MCEventState.MC_STATE eventParam)
     {
-        if (eventParam == MCEventState.MC_STATE.SHRINK)
+        if (eventParam == MCEventState.MC_STATE.TINY_SIZE)
         {
             Vector3 tinyScale = transform.localScale;
-            // Each SHRINK event multiplies again, so two events in a row with 0.5 leave a scale of
+            // Each TINY_SIZE event multiplies again, so two events in a row with 0.5 leave a scale of
             // 0.25.
             tinyScale *= sizeTiny;
             transform.localScale = tinyScale;
