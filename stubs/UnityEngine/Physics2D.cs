@@ -57,6 +57,10 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
         const float Touch = 0.001f;
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        /// <summary>The project's layer collision matrix: colliders on these two layers never touch.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2) { ignoredLayers.Add((layer1, layer2)); ignoredLayers.Add((layer2, layer1)); }
 
         internal static void Reset() => contacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -107,6 +111,7 @@ namespace UnityEngine
                     Rigidbody2D bi = Moving(colliders[i]), bj = Moving(colliders[j]);
                     if (bi == null && bj == null) continue;
                     if (colliders[i].attachedRigidbody != null && colliders[i].attachedRigidbody == colliders[j].attachedRigidbody) continue;
+                    if (ignoredLayers.Contains((colliders[i].gameObject.layer, colliders[j].gameObject.layer))) continue;
                     if (Overlap(bounds[i], bounds[j], Touch)) now.Add((colliders[i], colliders[j]));
                 }
             var previous = contacts;
