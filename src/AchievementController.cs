@@ -105,6 +105,7 @@ public class AchievementController : MonoBehaviour
                 imgProgessBar.fillAmount = (currentCollected / AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfGuiness);
                 txtProgess.text = currentCollected + " / " + AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfGuiness;
                 txtRequestNumber.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfRequest.ToString();
+                numberOfRequest = AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfRequest;
 
                 if (AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].archievermentLevel < AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].archievermentLevelInfo.Length)
                 {

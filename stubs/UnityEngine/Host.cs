@@ -67,7 +67,7 @@ namespace UnityEngine
         /// <summary>Empties the world, the clock and the input, as at a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in all.ToList()) if (!go.destroyed) DestroyNow(go, false);
+            foreach (GameObject go in all.ToList()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go, go.InWorld);
             all.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Physics2D.Reset();
             pendingScene = null; pendingAsync = null; activeScene = default;
