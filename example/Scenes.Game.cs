@@ -262,7 +262,7 @@ public static partial class Scenes
     {
         GameObject level = Level("LevelSkills", 2, 74, 66);
         Transform t = level.transform;
-        Block("Cave", t, 6, 1.9f, 3, 0.6f);
+        Block("Cave", t, 6, 1.05f, 3, 0.4f);
         Add<SlowArea>(Trigger("SlowArea", t, 10, 0.5f, 2, 1), s => s.mcFootTag = "MC_FOOT");
         GameObject conveyor = Block("Conveyor", t, 14, -0.25f, 3, 0.5f);
         Add<Conveyor>(conveyor, c => c.sideAndSpeed = 2);
@@ -273,6 +273,7 @@ public static partial class Scenes
         Add<TowardHorizontal>(platform, p => { p.speedMove = 2; p.timeMoving = 3; p.timeRestoreTimeMoving = 1; p.localToward = Obj("PlatformTarget", t, 28, 2).transform; });
         GameObject drop = Block("DropPlatform", t, 32, 2, 2, 0.4f);
         Add<ParentTransform>(drop, p => { p.isCanDrop = true; p.timeDrop = 0.5f; });
+        Trigger("Rope", t, 35, 3.5f, 0.5f, 0.5f, "ROPE");
         Add<GravityTransitor>(Trigger("GravityDown", t, 38, 1, 1, 2));
         Block("Ceiling", t, 43, 8.5f, 12, 1);
         Add<GravityTransitor>(Trigger("GravityUp", t, 48, 7, 1, 2));
@@ -309,8 +310,7 @@ public static partial class Scenes
         GameObject question = Obj("QuestionMark", t, 10, 2);
         Add<SpriteRenderer>(question);
         Add<IconNotUnderstand>(question, q => { q.targetFollow = guard; q.yFollowRange = 2; });
-        Add<AreaColliderControllLab>(Trigger("HidingArea", t, 5, 1, 2, 2));
-        Trigger("Rope", t, 20, 3, 0.5f, 0.5f, "ROPE");
+        Add<AreaColliderControllLab>(Trigger("HidingArea", t, 16, 1, 2, 2));
         GameObject bouncer = Obj("Bouncer", t, 26, 1);
         Body(bouncer, RigidbodyType2D.Dynamic);
         Box(bouncer, 1, 1, false);
