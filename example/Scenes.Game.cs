@@ -303,10 +303,11 @@ public static partial class Scenes
         Add<EnemyGuardAnimator>(guard);
         Add<EnemyRadar>(Trigger("Radar", guard.transform, 0, 1, 10, 4));
         Add<AreaChecker>(Trigger("AreaCheck", guard.transform, 0.6f, 0.3f, 0.2f, 0.2f));
-        Add<EnemyBackStack>(Trigger("GuardBack", guard.transform, -0.8f, 0.75f, 0.2f, 1));
-        GameObject weapon = Killer("Weapon", guard.transform, 0.7f, 0.75f, 0.6f, 1);
-        Add<ColliderControllLab>(weapon);
+        Add<EnemyBackStack>(Trigger("GuardBack", guard.transform, -0.8f, 1.3f, 0.2f, 0.4f));
+        GameObject weapon = Trigger("Weapon", guard.transform, 0.7f, 0.75f, 0.6f, 1);
         Add<EnemyMeleeAnimation>(weapon, m => { m.animationController = guardAnimator; m.mcTag = "MC_FOOT"; m.ATTACK = "ATTACK"; });
+        Add<MCKiller>(weapon);
+        Add<ColliderControllLab>(weapon);
         GameObject question = Obj("QuestionMark", t, 10, 2);
         Add<SpriteRenderer>(question);
         Add<IconNotUnderstand>(question, q => { q.targetFollow = guard; q.yFollowRange = 2; });
@@ -370,7 +371,7 @@ public static partial class Scenes
         GameObject barrel = Obj("Barrel", cannon.transform);
         barrel.transform.rotation = Quaternion.Euler(0, 0, 90);
         Add<CanonPooling>(cannon, c => { c.poolSize = 3; c.bulletPrefab = ball; c.barrel = barrel; c.bulletSpeed = 5; c.timeShootCooldown = 2; });
-        GameObject xray = Trigger("CannonXRay", t, 38, 4, 3, 4);
+        GameObject xray = Trigger("CannonXRay", t, 38, 3, 3, 5);
         xray.layer = SensorLayer;
         Add<CanonXRay>(xray, x =>
         {
