@@ -161,7 +161,7 @@ public class MenuTests : GameTest
         int played = effects.playCount;
         foreach (string pack in new[] { "Pack099", "Pack199", "Pack299", "Pack499", "Pack999", "Pack1999", "RemoveAds", "RestorePurchases" }) Click(pack);
         Assert.Equal(200, Player.coin);
-        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'robinhood19.99_24000', PurchaseFailureReason: PaymentDeclined", console.ToString());
+        Assert.Contains($"OnPurchaseFailed: FAIL. Product: '{Purchaser.PACK_19_99}', PurchaseFailureReason: PaymentDeclined", console.ToString());
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform", console.ToString());
         Assert.True(effects.playCount >= played + 6);
 
