@@ -34,6 +34,7 @@ public static class Program
             try { Execute(words); }
             catch (FormatException) { Console.WriteLine("Bad number in: " + line); }
             catch (IndexOutOfRangeException) { Console.WriteLine("Missing argument in: " + line); }
+            catch (Exception e) { Console.WriteLine($"Exception: {e.GetType().Name}: {e.Message}"); }
             if (Host.ActiveScene != scene) Console.WriteLine("Scene: " + Host.ActiveScene);
         }
     }

@@ -88,7 +88,15 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
+        /// <summary>Calls each listener; a listener's exception is printed and the others still run.</summary>
+        public void Invoke()
+        {
+            foreach (UnityAction call in calls.ToArray())
+            {
+                try { call(); }
+                catch (Exception e) { Console.WriteLine($"Exception in {call.Method.DeclaringType?.Name}.{call.Method.Name}: {e.GetType().Name}: {e.Message}"); }
+            }
+        }
         internal UnityEvent CopyWith(Func<object, object> retarget)
         {
             var copy = (UnityEvent)Activator.CreateInstance(GetType());
