@@ -11,7 +11,7 @@ public static partial class Scenes
     static void Game()
     {
         Managers(null, SoundBackgroundManager.SOUNDBACKGROUND_LOCAL.GAME_SCENE, true);
-        var menu = MenuUIController();
+        var menu = FindBuilt<MenuUIController>();
         var transporter = FindBuilt<SceneTransporter>();
         var ads = FindBuilt<AdsManager>();
 

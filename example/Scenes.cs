@@ -205,7 +205,7 @@ public static partial class Scenes
     static void Intro()
     {
         Managers(null, SoundBackgroundManager.SOUNDBACKGROUND_LOCAL.INTRO_SCENE, false);
-        var menu = MenuUIController();
+        var menu = FindBuilt<MenuUIController>();
         var transporter = FindBuilt<SceneTransporter>();
         var ads = FindBuilt<AdsManager>();
         var music = FindBuilt<SoundBackgroundManager>();
@@ -281,8 +281,6 @@ public static partial class Scenes
         Btn("ClearDataButton", canvas.transform, 500, 0, pref.ClearDataButtonFunction, () => menu.ShowUINonScaleTime(dialog));
         Btn("CloseClearDialog", dialog.transform, 200, 100, () => menu.CloseUINonScaleTime(dialog));
     }
-
-    static MenuUIController MenuUIController() => FindBuilt<MenuUIController>();
 
     /// <summary>Scene objects are not woken while the scene is built, so lookups go through the host's list.</summary>
     static T FindBuilt<T>() where T : Component =>

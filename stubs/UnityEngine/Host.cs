@@ -143,9 +143,10 @@ namespace UnityEngine
         internal static void Wake(MonoBehaviour mb)
         {
             if (building || !mb.gameObject.InWorld) return;
-            if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake"); }
+            Awaken(mb);
             SyncEnabled(mb);
         }
+        static void Awaken(MonoBehaviour mb) { if (!mb.awoken) { mb.awoken = true; Send(mb, "Awake"); } }
 
         internal static void SyncEnabled(MonoBehaviour mb)
         {
@@ -166,7 +167,7 @@ namespace UnityEngine
                 go.notifiedActive = now;
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (now && !mb.awoken) { mb.awoken = true; Send(mb, "Awake"); }
+                    if (now) Awaken(mb);
                     SyncEnabled(mb);
                 }
             }
@@ -175,8 +176,8 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object obj)
         {
-            obj.pendingDestroy = true;
-            if (obj is GameObject g) foreach (Transform t in g.transform.children) QueueDestroyTree(t.gameObject);
+            if (obj is GameObject g) QueueDestroyTree(g);
+            else obj.pendingDestroy = true;
             destroyQueue.Add(obj);
         }
         static void QueueDestroyTree(GameObject g) { g.pendingDestroy = true; foreach (Transform t in g.transform.children) QueueDestroyTree(t.gameObject); }
@@ -189,7 +190,7 @@ namespace UnityEngine
                 if (obj is GameObject go) DestroyNow(go, true);
                 else if (obj is Component c)
                 {
-                    if (c is MonoBehaviour mb) { if (mb.enabledNotified) { mb.enabledNotified = false; Send(mb, "OnDisable"); } if (mb.awoken) Send(mb, "OnDestroy"); Forget(mb); }
+                    if (c is MonoBehaviour mb) Retire(mb, true);
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
@@ -205,20 +206,22 @@ namespace UnityEngine
         }
         static void DestroyTree(GameObject go, bool notify)
         {
-            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-            {
-                if (notify && mb.enabledNotified) Send(mb, "OnDisable");
-                if (notify && mb.awoken) Send(mb, "OnDestroy");
-                mb.enabledNotified = false;
-                Forget(mb);
-            }
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) Retire(mb, notify);
             foreach (Component c in go.components) c.destroyed = true;
             go.destroyed = true;
             go.notifiedActive = false;
             foreach (Transform child in go.transform.children.ToList()) DestroyTree(child.gameObject, notify);
         }
 
-        static void Forget(MonoBehaviour mb) { StopCoroutines(mb); invokes.RemoveAll(i => i.owner == (object)mb); }
+        /// <summary>A behaviour going away: OnDisable and OnDestroy where due, and its coroutines and invokes end.</summary>
+        static void Retire(MonoBehaviour mb, bool notify)
+        {
+            if (notify && mb.enabledNotified) Send(mb, "OnDisable");
+            if (notify && mb.awoken) Send(mb, "OnDestroy");
+            mb.enabledNotified = false;
+            StopCoroutines(mb);
+            invokes.RemoveAll(i => i.owner == (object)mb);
+        }
 
         internal static void AdvanceCoroutine(Coroutine c)
         {

@@ -66,13 +66,14 @@ namespace UnityEngine
 
         static bool Live(Collider2D c) => c && c.enabled && !c.pendingDestroy && c.gameObject.InWorld && c.gameObject.activeInHierarchy && !c.gameObject.pendingDestroy;
         static List<Collider2D> LiveColliders() => Host.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(Live).ToList();
-        static Rigidbody2D Moving(Collider2D c) { var b = c.attachedRigidbody; return b != null && b.bodyType != RigidbodyType2D.Static ? b : null; }
+        static bool Moving(Rigidbody2D b) => b != null && b.bodyType != RigidbodyType2D.Static;
         static bool Overlap((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b, float margin) =>
             a.min.x <= b.max.x + margin && a.max.x >= b.min.x - margin && a.min.y <= b.max.y + margin && a.max.y >= b.min.y - margin;
 
         internal static void Step(float dt)
         {
             List<Collider2D> colliders = LiveColliders();
+            List<Rigidbody2D> attached = colliders.Select(c => c.attachedRigidbody).ToList();
             foreach (Rigidbody2D body in Host.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
             {
                 if (body.bodyType == RigidbodyType2D.Static) continue;
@@ -83,12 +84,14 @@ namespace UnityEngine
                 if (body.bodyType == RigidbodyType2D.Dynamic && pull != 0 && Math.Sign(dy) == Math.Sign(pull))
                 {
                     bool hit = false;
-                    foreach (Collider2D own in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
+                    for (int i = 0; i < colliders.Count; i++)
                     {
-                        var a = own.Bounds();
-                        foreach (Collider2D other in colliders.Where(c => !c.isTrigger && c.attachedRigidbody != body && (c.attachedRigidbody == null || c.attachedRigidbody.bodyType != RigidbodyType2D.Dynamic)))
+                        if (colliders[i].isTrigger || attached[i] != body) continue;
+                        var a = colliders[i].Bounds();
+                        for (int j = 0; j < colliders.Count; j++)
                         {
-                            var b = other.Bounds();
+                            if (colliders[j].isTrigger || attached[j] == body || (attached[j] != null && attached[j].bodyType == RigidbodyType2D.Dynamic)) continue;
+                            var b = colliders[j].Bounds();
                             if (a.min.x >= b.max.x - Touch || a.max.x <= b.min.x + Touch) continue;
                             if (pull < 0 && a.min.y >= b.max.y - 0.05f && a.min.y + dy < b.max.y) { dy = Math.Max(dy, b.max.y - a.min.y); hit = true; }
                             if (pull > 0 && a.max.y <= b.min.y + 0.05f && a.max.y + dy > b.min.y) { dy = Math.Min(dy, b.min.y - a.max.y); hit = true; }
@@ -98,19 +101,19 @@ namespace UnityEngine
                 }
                 body.transform.position += new Vector3(0, dy);
             }
-            FindContacts(LiveColliders());
+            FindContacts(colliders, attached);
         }
 
-        static void FindContacts(List<Collider2D> colliders)
+        /// <summary>The colliders' set and bodies do not change while bodies move, only their bounds.</summary>
+        static void FindContacts(List<Collider2D> colliders, List<Rigidbody2D> attached)
         {
             var bounds = colliders.Select(c => c.Bounds()).ToList();
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Rigidbody2D bi = Moving(colliders[i]), bj = Moving(colliders[j]);
-                    if (bi == null && bj == null) continue;
-                    if (colliders[i].attachedRigidbody != null && colliders[i].attachedRigidbody == colliders[j].attachedRigidbody) continue;
+                    if (!Moving(attached[i]) && !Moving(attached[j])) continue;
+                    if (attached[i] != null && attached[i] == attached[j]) continue;
                     if (ignoredLayers.Contains((colliders[i].gameObject.layer, colliders[j].gameObject.layer))) continue;
                     if (Overlap(bounds[i], bounds[j], Touch)) now.Add((colliders[i], colliders[j]));
                 }
