@@ -45,16 +45,19 @@ public static class Program
     {
         switch (w[0])
         {
-            case "click": Click(w[1]); break;
+            case "click": Click(Rest(w)); break;
             case "down": case "drag": case "up": Pointer(w[0], w[1], new Vector2(F(w[2]), F(w[3]))); break;
             case "key": Input.SetAxis(w[1], F(w[2])); Console.WriteLine($"{w[1]} held at {w[2]}"); break;
             case "mouse": Input.SetMouse(new Vector3(F(w[1]), F(w[2])), w[3] == "1"); Host.Frame(FrameTime); Console.WriteLine($"pointer at {w[1]} {w[2]}, {(w[3] == "1" ? "pressed" : "released")}"); break;
             case "wait": Host.Run(F(w[1])); Console.WriteLine($"waited {w[1]} s"); break;
             case "list": foreach (GameObject root in Host.Objects.Where(g => g.transform.parent == null && g.activeSelf)) List(root, 0); break;
-            case "show": Show(w[1]); break;
+            case "show": Show(Rest(w)); break;
             default: Console.WriteLine("Unknown command: " + w[0]); break;
         }
     }
+
+    /// <summary>The rest of the line after the command, so a name may hold spaces ("Main Camera").</summary>
+    static string Rest(string[] w) => w.Length > 1 ? string.Join(" ", w[1..]) : throw new IndexOutOfRangeException();
 
     /// <summary>An object by name; NAME#2 is the second of that name.</summary>
     static GameObject Find(string name, bool activeOnly)
@@ -155,6 +158,7 @@ public static class Program
         {
             case null: return "null";
             case string s: return "\"" + s + "\"";
+            case System.Collections.Generic.KeyValuePair<string, bool> b: return b.Key + "=" + b.Value;
             case float f: return f.ToString(Inv);
             case bool or int or long or double or Enum: return Convert.ToString(v, Inv);
             case Vector2 or Vector3 or Color: return v.ToString();

@@ -349,8 +349,7 @@ public static partial class Scenes
         Add<BearTrap>(bear);
         Killer("Spikes", t, 10, 0.25f, 1, 0.5f);
         GameObject arrow = Projectile("Arrow", true);
-        Box(arrow, 0.6f, 0.1f, false);
-        Add<BodyStayOnGround>(arrow);
+        Box(arrow, 0.6f, 0.1f, true);
         Add<RealArrow>(arrow, r => r.timeEnable = 4);
         Add<VisualArrow>(arrow, v => v.timeEnable = 3);
         Killer("ArrowTip", arrow.transform, 0.3f, 0, 0.2f, 0.2f);
@@ -378,15 +377,19 @@ public static partial class Scenes
             x.poolSize = 3; x.timeWaitShootAgain = 1; x.bulletPrefab = ball; x.prefabContainer = Obj("Muzzle", xray.transform, 0, -1);
             x.prefabSpeed = 6; x.shakingRadiant = 30; x.speedShaking = 1;
         });
+        GameObject shell = Projectile("GunShell", true);
+        Box(shell, 0.3f, 0.3f, false);
+        Add<BodyStayOnGround>(shell);
+        Killer("ShellTip", shell.transform, 0, 0, 0.4f, 0.4f);
         GameObject gun = Obj("GunCannon", t, 46, 1);
         Add<CanonCollision>(gun, c =>
         {
             c.bulletClip = 5; c.farRange = 6; c.heightRange = 2; c.dummyBullet = Obj("DummyBullet", gun.transform);
-            c.barrel = Obj("GunBarrel", gun.transform, -0.5f, 0); c.bulletPrefab = ball; c.txtBulletDisplay = Add<TextMeshProUGUI>(Obj("Clip", gun.transform, 0, 1));
+            c.barrel = Obj("GunBarrel", gun.transform, -0.5f, 0); c.bulletPrefab = shell; c.txtBulletDisplay = Add<TextMeshProUGUI>(Obj("Clip", gun.transform, 0, 1));
         });
         Add<GunTrigger>(Trigger("Plate", gun.transform, -3, -0.9f, 1, 0.2f));
         GameObject stamper = Block("Stamper", t, 52, 2, 2, 0.4f);
-        Body(stamper, RigidbodyType2D.Kinematic, 1);
+        Body(stamper, RigidbodyType2D.Kinematic, 0.02f);
         Add<StampingTrap>(stamper, s => s.speedUp = 2);
         Add<PushUpTrap>(Trigger("PushUp", t, 56, 0.5f, 1, 1), p => { p.theTrap = Killer("PushUpSpikes", t, 58, -1, 1, 0.5f); p.valueUp = 1.2f; });
         GameObject rock = Obj("FallingRock", t, 62, 6);

@@ -235,7 +235,6 @@ public static partial class Scenes
         Btn("ShopButton", canvas.transform, 500, 200, () => menu.ShowUINonScaleTime(shop));
         Btn("CloseShop", shop.transform, 600, 330, () => menu.CloseUINonScaleTime(shop));
         GameObject items = Ui("ShopItems", shop.transform, 0, 0, 800, 400);
-        GameObject tabBlocker = Ui("TabBlocker", shop.transform, -300, 300);
         var container = Add<ShopContainer>(shop, s =>
         {
             s.txtGemCollected = Label("ShopGems", shop.transform);
@@ -257,12 +256,17 @@ public static partial class Scenes
         container.itemWatchVideo = Btn("WatchVideo", shop.transform, 300, -300, () => ads.OnShowVideoAdmob(1)).gameObject;
         Btn("RemoveAds", shop.transform, 0, -300, purchaser.BuyRemoveAds);
         Btn("RestorePurchases", shop.transform, -300, -300, purchaser.RestorePurchases);
+        var tabs = new System.Collections.Generic.List<ButtonShopTab>();
         foreach (var (name, tab, x) in new[] { ("CharacterTab", "CHARACTER_TAB", -300f), ("GemTab", "GEM_TAB", -150f) })
         {
             GameObject go = Ui(name, shop.transform, x, 300);
-            var t = Add<ButtonShopTab>(go, b => { b.thisTabName = tab; b.iconTab = Add<Image>(go); b.iconDefault = Art("tab"); b.iconHolding = Art("tab held"); b.buttonBlocker = tabBlocker; });
+            var t = Add<ButtonShopTab>(go, b => { b.thisTabName = tab; b.iconTab = Add<Image>(go); b.iconDefault = Art("tab"); b.iconHolding = Art("tab held"); });
             ButtonOn(go, t.SendEventShopTab);
+            tabs.Add(t);
         }
+        // made after the tabs, so it is drawn over them: the pressed tab (GEM_TAB at first) takes no second tap
+        GameObject tabBlocker = Ui("TabBlocker", shop.transform, -150, 300);
+        foreach (ButtonShopTab t in tabs) t.buttonBlocker = tabBlocker;
 
         // achievements
         GameObject achievements = Panel("Achievements", canvas.transform);

@@ -151,6 +151,7 @@ public class ItemCharacter : MonoBehaviour
 
                         AchievementBaseManager.Instance.
                                   BonusArchievermentGenerousity(CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].characters[idButton].numberOfPrice);
+                        AchievementBaseManager.Instance.SaveData();
 
                         ShopContainer.Instance.EndDisplayCharacterGemNotify();
 

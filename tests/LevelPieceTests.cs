@@ -41,13 +41,13 @@ public class LevelPieceTests : GameTest
         Assert.InRange(arrow.transform.eulerAngles.z, 90, 180);
         GameObject ball = Active("CannonBall(Clone)");
         Assert.Equal(new Vector2(-5, 0), ball.GetComponent<Rigidbody2D>().velocity);
-        Host.Run(1.2f);
-        Assert.Equal(RigidbodyType2D.Static, arrow.GetComponent<Rigidbody2D>().bodyType);
-        Assert.False(arrow.GetComponent<Collider2D>().enabled);
-        Assert.InRange(arrow.transform.position.y, 0, 0.3f);
-        Host.Run(1.8f);
+        Host.Run(3);
         Assert.False(ball.activeSelf);
         Assert.False(arrow.activeSelf);
+        Host.Run(3);
+        Assert.True(arrow.activeSelf);
+        Assert.Equal(RigidbodyType2D.Dynamic, arrow.GetComponent<Rigidbody2D>().bodyType);
+        Assert.Equal(-6, arrow.GetComponent<Rigidbody2D>().velocity.x, 1);
 
         Play(Traps);
         Quaternion swept = Named("CannonXRay").transform.rotation;
@@ -86,17 +86,25 @@ public class LevelPieceTests : GameTest
         Place(43);
         Assert.Equal("4 / 5", Get<TMPro.TextMeshProUGUI>("Clip").text);
         Assert.Equal(-0.1f, Named("Plate").transform.position.y, 2);
-        Assert.Contains(Host.Objects, g => g.name == "CannonBall(Clone)" && g.transform.parent == null);
         for (int i = 0; i < 5; i++) Get<CanonCollision>("GunCannon").FireOneShot();
         Assert.False(Named("DummyBullet").activeSelf);
+        Host.Run(1);
+        Assert.Equal(5, Host.Objects.Count(g => g.name == "GunShell(Clone)"));
+        Assert.All(Host.Objects.Where(g => g.name == "GunShell(Clone)"), g => Assert.Equal(RigidbodyType2D.Static, g.GetComponent<Rigidbody2D>().bodyType));
         GameMatchStateControl.RebornMC();
         Host.Run(0.2f);
         Assert.True(Named("DummyBullet").activeSelf);
+        Assert.DoesNotContain(Host.Objects, g => g.name == "GunShell(Clone)");
+        Assert.Equal(3, Host.Objects.Count(g => g.name == "Arrow(Clone)"));
 
         Place(52, 2.3f);
         Assert.Equal(RigidbodyType2D.Dynamic, Get<Rigidbody2D>("Stamper").bodyType);
-        Host.Run(0.5f);
-        Assert.True(Named("Stamper").transform.position.y < 1.5f);
+        Host.Run(5);
+        Assert.True(Named("Stamper").transform.position.y < 0.5f);
+        Place(48);
+        bool back = false;
+        for (int i = 0; i < 120 && !back; i++) { Host.Frame(1 / 60f); back = Named("Stamper").transform.position == new Vector3(52, 2, 0); }
+        Assert.True(back);
 
         Place(60);
         Host.Run(1.5f);

@@ -112,6 +112,9 @@ public class MenuTests : GameTest
         Click("ShopButton");
         Click("CharacterTab");
         Assert.Equal(9, Host.Objects.Count(g => g.name == "ItemCharacter(Clone)"));
+        var shopChildren = Named("Shop").transform.Cast<Transform>().ToList();
+        Assert.True(shopChildren.IndexOf(Named("TabBlocker").transform) > shopChildren.IndexOf(Named("CharacterTab").transform));
+        Assert.Equal(Named("CharacterTab").transform.position, Named("TabBlocker").transform.position);
         Assert.False(Named("Pack099").activeSelf);
         Assert.Equal("300", Text("Status", 2));
 
@@ -130,6 +133,7 @@ public class MenuTests : GameTest
         Assert.Contains("<coin>50</coin>", PlayerPrefs.GetString(Scenes.PlayerKey));
         Assert.Contains("<isUnlocked>true</isUnlocked>", PlayerPrefs.GetString(Scenes.CharacterKey).Split("Dark Paladin")[1]);
         Assert.Equal(300, Achievement(0).numberOfCollected);
+        Assert.Contains("<numberOfCollected>300</numberOfCollected>", PlayerPrefs.GetString(Scenes.AchievementKey));
         Assert.Contains("Buy_Dark Paladin", FB.Events);
         Assert.Equal("Unlocked", Text("Status", 1));
         Assert.True(Named("ItemBlocker", 2).activeSelf);

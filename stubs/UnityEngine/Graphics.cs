@@ -44,6 +44,8 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] string state = "";
         public string playedState => state;
+        /// <summary>Every bool that was set, for the host to read.</summary>
+        public IReadOnlyDictionary<string, bool> Bools => bools;
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void Play(string stateName) => state = stateName;
