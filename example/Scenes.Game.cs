@@ -60,8 +60,7 @@ public static partial class Scenes
             ButtonOn(go, swap.PressDown, fill.ResetFillValue);
             return go;
         }).ToArray();
-        Btn("PauseButton", hud.transform, 560, 300);
-        var hudInGame = Add<HudInGame>(hud, h =>
+        Add<HudInGame>(hud, h =>
         {
             h.chapterDisplay = Ui("Chapter", hud.transform, 0, 300);
             h.txtLevel = Label("ChapterText", h.chapterDisplay.transform);
@@ -76,7 +75,7 @@ public static partial class Scenes
             h.avatarDisable = new[] { swaps[2] };
         });
         GameObject matchTexts = Ui("MatchTexts", hud.transform, -100, 300);
-        var fps = Add<FPSRender>(Ui("FPS", hud.transform, -600, 330), f => f.fpsText = Add<Text>(f.gameObject));
+        Add<FPSRender>(Ui("FPS", hud.transform, -600, 330), f => f.fpsText = Add<Text>(f.gameObject));
         GameObject skillBlocker = Ui("SkillBlocker", canvas.transform, 380, -260);
         GameObject controlBlocker = Ui("ControlBlocker", canvas.transform, 0, 0, 1280, 720);
         controller.btnSkills = new[] { push.gameObject, invisible.gameObject, tiny.gameObject };
@@ -124,7 +123,7 @@ public static partial class Scenes
         Btn("PauseRestart", pause.transform, 0, 0, () => menu.CloseUIWithScaleTime(pause), match.RestartMatch);
         Add<TutorialBlockButton>(Btn("PauseHome", pause.transform, 100, 0, transporter.GoToSelectStage).gameObject);
         Btn("RebornTutorialOk", rebornTutorial.transform, 0, -100, () => match.RebornCharacter(0), () => menu.CloseUINonScaleTime(rebornTutorial));
-        ButtonOn(hud.transform.Cast<Transform>().First(t => t.name == "PauseButton").gameObject, () => menu.ShowUIWithScaleTime(pause));
+        Btn("PauseButton", hud.transform, 560, 300, () => menu.ShowUIWithScaleTime(pause));
         Add<PopupController>(Label("StartPopup", canvas.transform, "Go!").gameObject);
 
         GameObject[] distinct = { LevelTutorial(), LevelSkills(), LevelEnemies(), LevelTraps(), LevelEnvironment() };

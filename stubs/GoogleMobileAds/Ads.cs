@@ -16,11 +16,7 @@ namespace GoogleMobileAds.Api
     public class AdSize { public static readonly AdSize SmartBanner = new AdSize(); }
     public enum AdPosition { Top, Bottom }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; } = "gems";
-        public double Amount { get; set; } = 1;
-    }
+    public class Reward : EventArgs { }
 
     /// <summary>What every ad of this stand-in does: loads at once, shows when loaded, is used up by showing.</summary>
     public class Ad
@@ -51,9 +47,8 @@ namespace GoogleMobileAds.Api
     public class BannerView : Ad
     {
         public BannerView(string adUnitId, AdSize size, AdPosition position) : base("banner") { }
-        public bool Visible { get; private set; }
-        public override void Show() { Visible = true; Console.WriteLine("Ads: banner shown"); }
-        public void Hide() { Visible = false; Console.WriteLine("Ads: banner hidden"); }
+        public override void Show() => Console.WriteLine("Ads: banner shown");
+        public void Hide() => Console.WriteLine("Ads: banner hidden");
     }
 
     public class InterstitialAd : Ad

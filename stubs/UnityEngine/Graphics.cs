@@ -18,7 +18,6 @@ namespace UnityEngine
         public void SetColor(string property, Color value) => values[property] = value;
         public void SetFloat(string property, float value) => values[property] = value;
         public Color GetColor(string property) => values.TryGetValue(property, out object v) ? (Color)v : Color.white;
-        public float GetFloat(string property) => values.TryGetValue(property, out object v) ? (float)v : 0f;
     }
 
     public class Renderer : Component

@@ -22,10 +22,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time => (float)Host.scaledTime;
-        public static float unscaledTime => (float)Host.realTime;
-        public static int frameCount => (int)Host.frame;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
     }
@@ -72,7 +68,7 @@ namespace UnityEngine
             Physics2D.Reset();
             pendingScene = null; pendingAsync = null; activeScene = default;
             scaledTime = realTime = physicsTime = 0; frame = 0;
-            Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Time.deltaTime = 0; Time.unscaledDeltaTime = 0;
+            Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; Time.deltaTime = 0;
             Input.Reset();
         }
 
@@ -96,7 +92,6 @@ namespace UnityEngine
         public static void Frame(float dt)
         {
             frame++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             scaledTime += Time.deltaTime;
             realTime += dt;

@@ -126,14 +126,12 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 
     public struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = C(r); this.g = C(g); this.b = C(b); this.a = C(a); }
-        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
         static float C(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static Color white => new Color(1, 1, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);

@@ -6,9 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-
     public class Object
     {
         [NonSerialized] internal bool destroyed;
@@ -147,7 +144,6 @@ namespace UnityEngine
             Host.AdvanceCoroutine(c);
             return c;
         }
-        public void StopAllCoroutines() => Host.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Host.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);

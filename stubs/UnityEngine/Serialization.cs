@@ -14,14 +14,14 @@ namespace UnityEngine
 
         static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace.StartsWith("TMPro") || t.Namespace.StartsWith("Spine"));
 
-        /// <summary>The fields the serializer keeps: public or [SerializeField] ones of scripts, the state of engine components.</summary>
+        /// <summary>The fields the serializer keeps: public ones of scripts, the state of engine components.</summary>
         internal static IEnumerable<FieldInfo> Serialized(Type type)
         {
             for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Fields))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (IsEngineType(t) || f.IsPublic || f.IsDefined(typeof(SerializeField))) yield return f;
+                    if (IsEngineType(t) || f.IsPublic) yield return f;
                 }
         }
 
