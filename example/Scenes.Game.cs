@@ -95,9 +95,7 @@ public static partial class Scenes
             r.tutorialReborn = rebornTutorial; r.gameRebornDialog = reborn; r.gameOverDialog = over;
             r.gameRattingDialog = rating; r.gameWinDialog = win; r.gameIGM = pause;
         });
-        GameObject resultBlocker = Ui("ResultBlocker", canvas.transform, 0, 0, 600, 300);
-        resultBlocker.SetActive(false);
-        var blocker = Add<ButtonBlocker>(Obj("ButtonBlocker"), b => b.btnBlocker = resultBlocker);
+        var blocker = Add<ButtonBlocker>(Obj("ButtonBlocker"));
         var match = Add<GameMatchManager>(Obj("GameMatchManager"), g =>
         {
             g.txtKeyCollected = Label("KeyText", matchTexts.transform);
@@ -117,6 +115,8 @@ public static partial class Scenes
         Btn("Replay", win.transform, -100, -100, blocker.OnBlocker, match.RePlayMatch);
         Btn("Next", win.transform, 0, -100, blocker.OnBlocker, match.GoToNextLevel);
         Btn("WinBack", win.transform, 100, -100, transporter.BackSelectStageWhenWin);
+        blocker.btnBlocker = Ui("ResultBlocker", win.transform, 0, 0, 600, 300);
+        blocker.btnBlocker.SetActive(false);
         Btn("RateNow", rating.transform, -100, -100, transporter.OpenRateLink);
         Btn("RateLater", rating.transform, 100, -100, transporter.BackSelectStageWhenWin);
         Btn("Resume", pause.transform, -100, 0, () => menu.CloseUIWithScaleTime(pause));

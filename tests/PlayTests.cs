@@ -294,6 +294,7 @@ public class PlayTests : GameTest
         Assert.Equal(220, Player.coin);
         Assert.Single(Host.Objects, g => g.name == "LevelSkills(Clone)");
         Assert.False(Named("WinDialog").activeSelf);
+        Assert.False(Named("ResultBlocker").activeInHierarchy);
         Assert.Equal(0, GameMatchManager.Instance.keyCollected);
         Host.Run(0.3f);
         Assert.Equal(0, PlayerBaseManager.Instance.tempInfo.coinCollected);
