@@ -45,8 +45,8 @@ namespace UnityEngine
         internal static (string name, int index) activeScene;
 
         internal static long Register(GameObject go) { all.Add(go); return nextId++; }
-        internal static IEnumerable<GameObject> LiveObjects() => all.Where(g => g.InWorld && !g.pendingDestroy).ToList();
-        public static IReadOnlyList<GameObject> Objects => LiveObjects().ToList();
+        internal static List<GameObject> LiveObjects() => all.Where(g => g.InWorld && !g.pendingDestroy).ToList();
+        public static IReadOnlyList<GameObject> Objects => LiveObjects();
         public static string ActiveScene => activeScene.name;
 
         public static void RegisterScene(string name, int buildIndex, Action build) => scenes[name] = (buildIndex, build);
