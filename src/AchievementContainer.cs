@@ -71,8 +71,11 @@ public class AchievementContainer : MonoBehaviour
                     achievementController.imgRequest.color = Color.gray;
                     achievementController.btnPurches.interactable = false;
                 }
-                // Written after the Done branch, so this text always replaces the Done label.
-                achievementController.txtProgess.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfCollected +" / "+ AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfGuiness; 
+                // Written after the Done branch, so a done achievement keeps its Done label.
+                if (!AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].isDone)
+                {
+                    achievementController.txtProgess.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfCollected +" / "+ AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfGuiness; 
+                }
                 // Example: 3 collected against a goal of 4 fills 0.75 of the bar.
                 achievementController.imgProgessBar.fillAmount = (AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfCollected / AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfGuiness);
                 achievementController.itemType = (AchievementController.TypeOfRequest)AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].itemType;

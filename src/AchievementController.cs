@@ -103,7 +103,10 @@ public class AchievementController : MonoBehaviour
                     btnPurches.interactable = false;
                 }
                 imgProgessBar.fillAmount = (currentCollected / AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfGuiness);
-                txtProgess.text = currentCollected + " / " + AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfGuiness;
+                if (!AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].isDone)
+                {
+                    txtProgess.text = currentCollected + " / " + AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfGuiness;
+                }
                 txtRequestNumber.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfRequest.ToString();
                 numberOfRequest = AchievementBaseManager.Instance.archievermentPref.InFoCollected[n].numberOfRequest;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a cooldown fill that stays frozen; nothing here increases iconFillValue after a reset.
+/// Shows a cooldown fill that refills over timeCooldown seconds after a reset.
 /// </summary>
 public class IconAvatarFill : SpecialComponentBase
 {
@@ -20,6 +20,10 @@ public class IconAvatarFill : SpecialComponentBase
     {
         // timeCooldown must be non-zero or the fill divides by zero.
         iconAvatar.fillAmount = iconFillValue / timeCooldown;
+        if (iconFillValue < timeCooldown)
+        {
+            iconFillValue += Time.deltaTime;
+        }
     }
 
     public void ResetFillValue()

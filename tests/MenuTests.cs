@@ -96,6 +96,8 @@ public class MenuTests : GameTest
         Click("Resume");
         Click("Swap1");
         Assert.Equal(0f, Get<Image>("AvatarFill").fillAmount);
+        Host.Run(3.1f);
+        Assert.True(Get<Image>("AvatarFill").fillAmount >= 1);
         Get<ButtonBlocker>("ButtonBlocker").OnBlocker();
         Assert.True(Named("ResultBlocker").activeSelf);
         GameMatchStateControl.MakeGameOver();
