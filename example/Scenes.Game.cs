@@ -399,7 +399,7 @@ public static partial class Scenes
         Add<TowerGuard>(tower, g => { g.animationController = Add<Animator>(tower); g.timeShootCooldown = 2; g.audioSource = Audio(tower); g.audioRange = 10; });
         GameObject laser = Obj("Laser", t, 70, 4);
         Add<LineRenderer>(laser);
-        Add<VisualLaser>(laser, v => { v.timeWaitToOn = 2; v.timeDuration = 1; v.pointRange = Obj("LaserPoint", t, 0.001f, -50); v.mcFootTag = "MC_FOOT"; v.groundTag = "GROUND"; });
+        Add<VisualLaser>(laser, v => { v.timeWaitToOn = 2; v.timeDuration = 1; v.pointRange = Obj("LaserPoint", t, 70, -50); v.mcFootTag = "MC_FOOT"; v.groundTag = "GROUND"; });
         GameObject tear = Obj("Tear", t, 73, 8);
         Body(tear, RigidbodyType2D.Dynamic);
         Box(tear, 0.3f, 0.3f, false);

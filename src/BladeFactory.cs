@@ -24,15 +24,19 @@ public class BladeFactory : SpecialComponentBase
         {
             bladeMachine.transform.position = Vector3.MoveTowards(bladeMachine.transform.position, localMoveUp.transform.position,
             speedMove * Time.deltaTime);
-            // This runs every frame while moving up, so a new MoveDown coroutine starts on each of
-            // those frames.
-            StartCoroutine(MoveDown());
+        }
+        else
+        {
+            bladeMachine.transform.position = Vector3.MoveTowards(bladeMachine.transform.position, startLocal,
+            speedMove * Time.deltaTime);
         }
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // Any collider starts the rise; the hero's foot also hides and disables this trigger.
+        // Any collider starts the rise and a MoveDown timer; the hero's foot also hides and
+        // disables this trigger.
         isMoveUp = true;
+        StartCoroutine(MoveDown());
         if (other.gameObject.CompareTag("MC_FOOT"))
         {
             thisRenderer.color = Color.clear;
@@ -50,8 +54,8 @@ public class BladeFactory : SpecialComponentBase
     {
         yield return new WaitForSeconds(timeBeforeMoveDown);
         isMoveUp = false;
-        // This moves one frame's step toward the start and no further, and the trigger is enabled
-        // again right away.
+        // This moves one frame's step toward the start and OnPlaying goes on from there; the
+        // trigger is enabled again right away.
         bladeMachine.transform.position = Vector3.MoveTowards(bladeMachine.transform.position, startLocal, 
         speedMove * Time.deltaTime);
         thisCollider.enabled = true;

@@ -22,9 +22,9 @@ public class CanonCollision : MonoBehaviour
         if(eventparam == GameMatchEventState.GAMEMATCH_STATE.REBORNCHARACTER)
         {
             dummyBullet.SetActive(true);
-            // On rebirth shots come back, but the text stays at its last value until the next
-            // shot.
+            // On rebirth shots come back and the text shows the full clip again.
             stackFire = bulletClip;
+            txtBulletDisplay.text = stackFire.ToString() + " / " + bulletClip.ToString();
         }
     }
     public void FireOneShot()

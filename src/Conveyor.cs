@@ -14,13 +14,12 @@ public class Conveyor : SpecialComponentBase
         // The sign of sideAndSpeed sets the direction; zero means nothing moves.
         if(sideAndSpeed > 0f)
         {
-            // The move uses the other object's own right, so a rotated or flipped object slides
-            // along its own axis.
-            other.transform.Translate(Vector3.right * sideAndSpeed * Time.deltaTime);
+            // The move is along the world's x axis, whatever the other object's rotation.
+            other.transform.Translate(Vector3.right * sideAndSpeed * Time.deltaTime, Space.World);
         }
         else if(sideAndSpeed != 0f)
         {
-            other.transform.Translate(Vector3.left * Mathf.Abs(sideAndSpeed) * Time.deltaTime);
+            other.transform.Translate(Vector3.left * Mathf.Abs(sideAndSpeed) * Time.deltaTime, Space.World);
         }
     }
 }

@@ -70,7 +70,7 @@ public class EnemyBouncing : SpecialComponentBase
         {
             stepSwapSide = stepSwapSideAgain;
             firstSideAndSpeed *= -1;
-            Vector3 _scale = transform.lossyScale;
+            Vector3 _scale = transform.localScale;
             _scale.x *= -1;
             transform.localScale = _scale;
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyGuardAnimator : MonoBehaviour
 {
-    private static Animator animationController;
+    private Animator animationController;
     private void Start()
     {
         animationController = GetComponent<Animator>();
@@ -27,12 +27,12 @@ public class EnemyGuardAnimator : MonoBehaviour
             animationController.SetBool("CHASING",false);
         }
     } 
-    public static void PlayAnimationWalk()
+    public void PlayAnimationWalk()
     {
         animationController.SetBool("CHASING", false);
     }
 
-    public static void PlayAnimationChasing()
+    public void PlayAnimationChasing()
     {
         animationController.SetBool("CHASING", true);
     }

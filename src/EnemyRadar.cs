@@ -18,7 +18,7 @@ public class EnemyRadar : MonoBehaviour
             parentConstructor.directionChasing = _directionTowast;
             parentConstructor.isChasing = true;
             
-            EnemyGuardAnimator.PlayAnimationChasing();
+            GetComponentInParent<EnemyGuardAnimator>().PlayAnimationChasing();
         }
     }
 
@@ -28,7 +28,7 @@ public class EnemyRadar : MonoBehaviour
         {
             parentConstructor.isChasing = false;
             
-            EnemyGuardAnimator.PlayAnimationWalk();
+            GetComponentInParent<EnemyGuardAnimator>().PlayAnimationWalk();
         }
     }
     

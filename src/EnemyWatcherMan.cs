@@ -65,7 +65,7 @@ public class EnemyWatcherMan : SpecialComponentBase
                     
                     listObject[bulletCount].GetComponent<Rigidbody2D>().velocity = (_directionShoot) * (bulletSpeed);
                     
-                    StartCoroutine(OnResetTimeShootCoolDown());
+                    timeShootCooldown = timeShootCooldownAgain;
                 }
 
             }

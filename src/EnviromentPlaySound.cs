@@ -22,9 +22,8 @@ public class EnviromentPlaySound : SpecialComponentBase
     }
     protected override void OnPlaying()
     {
-        // This is a signed x gap, so any source left of the camera counts as in range and never
-        // gets muted.
-        float distanceToPlayer = transform.position.x - CameraFollow.Instance.transform.position.x;
+        // The x gap either side of the camera.
+        float distanceToPlayer = Mathf.Abs(transform.position.x - CameraFollow.Instance.transform.position.x);
         if(!isPlayWithCollision)
         {
             // Timed play loops every timePlayAgain seconds, and playback is skipped while the

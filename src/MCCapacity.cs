@@ -42,6 +42,7 @@ public class MCCapacity : SpecialComponentBase
     public int idCharacterType;
     float currentStepSoundCooldown;
     float limitStepSoundCooldown;
+    float limitStepSoundCooldownAgain;
     //end
     
 
@@ -86,6 +87,7 @@ public class MCCapacity : SpecialComponentBase
             limitStepSoundCooldown = 0.2f;
             break;
         }
+        limitStepSoundCooldownAgain = limitStepSoundCooldown;
         //end
 
         //lock control
@@ -208,9 +210,12 @@ public class MCCapacity : SpecialComponentBase
 
                 if(GameController.Instance.isPushing)
                 {
-                    // Pushing slows footsteps to 0.7s, and nothing here restores the per-hero
-                    // value afterward.
+                    // Pushing slows footsteps to 0.7s; the per-hero value comes back afterward.
                     limitStepSoundCooldown = 0.7f;
+                }
+                else
+                {
+                    limitStepSoundCooldown = limitStepSoundCooldownAgain;
                 }
             }    
             else
@@ -409,9 +414,9 @@ public class MCCapacity : SpecialComponentBase
                     CancelInvoke("InsertFXRoll");
                     StopSpeed();
                 }    
-                SoundEffectManager.Instance.PlaySoundEffect(1,8,0.1f);
                 if(idCharacterType == GameMatchManager.Instance.idCharacterTypeActive)
                 {
+                    SoundEffectManager.Instance.PlaySoundEffect(1,8,0.1f);
                     switch(mcGravity)
                     {
                         case MC_GRAVITY.PALADIN_GRAVITY:

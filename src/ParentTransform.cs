@@ -80,9 +80,10 @@ public class ParentTransform : MonoBehaviour
                 {
                     if(isCanDrop)
                     {
-                        // Only the body type is reset; the platform's position is not restored
-                        // here, so a dropped platform stays where it fell unless something else
-                        // moves it.
+                        // Pending drops are stopped and only the body type is reset; the
+                        // platform's position is not restored here, so a dropped platform stays
+                        // where it fell unless something else moves it.
+                        StopAllCoroutines();
                         thisBody.bodyType = RigidbodyType2D.Static;
                     }
                 }

@@ -26,8 +26,8 @@ public class StampingTrap : SpecialComponentBase
         {
             transform.position = Vector3.MoveTowards(transform.position, localStart, speedUp * Time.deltaTime);
         }
-        // Exact equality works because MoveTowards lands precisely on the target. The body stays
-        // Dynamic after returning, so gravity can pull it off again.
+        // Exact equality works because MoveTowards lands precisely on the target. The body is
+        // Static from the start of the return, so it stays there.
         if(transform.position == localStart)
         {
             isCanDrop = true;
@@ -54,6 +54,7 @@ public class StampingTrap : SpecialComponentBase
     private void ChangeDropStatus()
     {
         isCanDrop = false;
+        trapBody.bodyType = RigidbodyType2D.Static;
     }
     #endregion
 }

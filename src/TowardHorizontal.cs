@@ -14,6 +14,7 @@ public class TowardHorizontal : SpecialComponentBase
     public float timeRestoreTimeMoving;
     public Transform localToward;
     private float timeMovingAgain;
+    private bool isResting;
     protected override void OnInit()
     {
         locationStart = transform.position;
@@ -34,10 +35,10 @@ public class TowardHorizontal : SpecialComponentBase
         {
             transform.position = Vector3.MoveTowards(transform.position, locationStart, speedMove * Time.deltaTime);
         }
-        // True on every frame it rests at the start, so one restore coroutine is started per frame
-        // until the timer refills.
-        if(transform.position == locationStart)
+        // One restore coroutine per rest at the start; it refills the timer.
+        if(transform.position == locationStart && !isResting)
         {
+            isResting = true;
             StartCoroutine(OnResetTimeSwap());
         }
 
@@ -47,6 +48,7 @@ public class TowardHorizontal : SpecialComponentBase
     {
         yield return new WaitForSeconds(timeRestoreTimeMoving);
         timeMoving = timeMovingAgain;
+        isResting = false;
     }
 
     /// <summary>

@@ -13,6 +13,7 @@ public class TowerGuard : SpecialComponentBase
     public float timeShootCooldown;
     public AudioSource audioSource;
     public float audioRange;
+    private bool isFlaming;
 
     protected override void OnInit()
     {
@@ -22,16 +23,18 @@ public class TowerGuard : SpecialComponentBase
 
     protected override void OnPlaying()
     {
-        // A signed x distance, so a tower to the left of the camera always counts as in range.
-        var closedRange = transform.position.x - CameraFollow.Instance.transform.position.x;
+        // The x distance either side of the camera.
+        var closedRange = Mathf.Abs(transform.position.x - CameraFollow.Instance.transform.position.x);
         if (timeShootCooldown > 0)
         {
             timeShootCooldown -= Time.deltaTime;
             animationController.SetBool("FLAME", false);
         } else
         {
-            // Started every frame while flaming; the 1.3 second delays restore the cooldown, which
-            // sets the burst length.
+            // The burst's coroutine and sound start once; its 1.3 second delay restores the
+            // cooldown, which sets the burst length.
+            if (isFlaming) return;
+            isFlaming = true;
             StartCoroutine(OnStopDamages());
             animationController.SetBool("FLAME", true);
             if (closedRange < audioRange)
@@ -54,5 +57,6 @@ public class TowerGuard : SpecialComponentBase
     {
         yield return new WaitForSeconds(1.3f);
         timeShootCooldown = timeShootCooldownAgain;
+        isFlaming = false;
     }
 }

@@ -30,13 +30,15 @@ public class VisualLaser : SpecialComponentBase
             timeWaitToOn -= Time.deltaTime;
             // Both line ends sit on the emitter, so nothing is drawn while off.
             ScaleIgnore();
+            // Started once as the wait runs out; the restore ends the burst after timeDuration.
+            if (timeWaitToOn <= 0)
+            {
+                StartCoroutine(ResetTimeWaitToOn());
+            }
         } else
         {
-            // The second argument is used as a direction, so pointRange's world position is read
-            // as a direction vector, not as the target point.
-            laserHit = Physics2D.Raycast(transform.position, pointRange.transform.position);
-            // Started every active frame; the first restore ends the burst after timeDuration.
-            StartCoroutine(ResetTimeWaitToOn());
+            // The second argument is a direction: from the emitter toward pointRange.
+            laserHit = Physics2D.Raycast(transform.position, pointRange.transform.position - transform.position);
             if (laserHit.collider)
             {
                 ScaleToHitPoint();

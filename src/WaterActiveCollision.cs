@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Water body that rises or sinks as heavy enough bodies enter or leave, capped at maxPosition.
+/// Water body that rises or sinks as heavy enough bodies enter or leave, between minPosition and
+/// maxPosition.
 /// </summary>
 public class WaterActiveCollision : SpecialComponentBase
 {
@@ -29,16 +30,15 @@ public class WaterActiveCollision : SpecialComponentBase
         {
             if (!isWaterEnterDecrease)
             {
-                // Rises one unit per entry, only while below the cap; it can end up to one unit
-                // above the cap.
+                // Rises one unit per entry, only while below the cap, and stops at the cap.
                 if (transform.position.y < maxPosition)
-                    transform.position += new Vector3(0, 1);
+                    transform.position = new Vector3(transform.position.x, Mathf.Min(transform.position.y + 1, maxPosition), transform.position.z);
             }
                 
             else
             {
-                // Sinking has no lower limit here; minPosition is not read.
-                transform.position -= new Vector3(0, 0.5f);
+                // Sinks half a unit, down to minPosition.
+                transform.position = new Vector3(transform.position.x, Mathf.Max(transform.position.y - 0.5f, minPosition), transform.position.z);
             }
         }
            
@@ -46,10 +46,10 @@ public class WaterActiveCollision : SpecialComponentBase
     }
     private void OnTriggerExit2D(Collider2D other)
     {
-        // Exit lowers the water regardless of mass.
-        if (other.GetComponent<Rigidbody2D>() != null && isWaterExitDecrease)
+        // Only bodies of at least massActive lower the water as they leave, down to minPosition.
+        if (other.GetComponent<Rigidbody2D>() != null && other.GetComponent<Rigidbody2D>().mass >= massActive && isWaterExitDecrease)
         {
-            transform.position -= new Vector3(0, 0.5f);
+            transform.position = new Vector3(transform.position.x, Mathf.Max(transform.position.y - 0.5f, minPosition), transform.position.z);
         }
     }
 

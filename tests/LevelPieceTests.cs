@@ -67,8 +67,15 @@ public class LevelPieceTests : GameTest
         Host.Run(0.2f);
         Assert.True(Named("FactoryBlade").transform.position.y > -1);
         Assert.False(Get<Collider2D>("BladeFactory").enabled);
-        Host.Run(1);
+        Place(17);
+        Host.Run(0.9f);
         Assert.True(Get<Collider2D>("BladeFactory").enabled);
+        Place(20);
+        Host.Run(0.8f);
+        Assert.Equal(1, Named("FactoryBlade").transform.position.y, 2);
+        Place(17);
+        Host.Run(0.8f);
+        Assert.Equal(-1, Named("FactoryBlade").transform.position.y, 2);
         GameMatchStateControl.RebornMC();
         Host.Run(0.2f);
 
@@ -99,12 +106,14 @@ public class LevelPieceTests : GameTest
 
         Place(52, 2.3f);
         Assert.Equal(RigidbodyType2D.Dynamic, Get<Rigidbody2D>("Stamper").bodyType);
-        Host.Run(5);
-        Assert.True(Named("Stamper").transform.position.y < 0.5f);
+        Host.Run(0.3f);
+        Assert.True(Named("Stamper").transform.position.y < 2);
         Place(48);
         bool back = false;
         for (int i = 0; i < 120 && !back; i++) { Host.Frame(1 / 60f); back = Named("Stamper").transform.position == new Vector3(52, 2, 0); }
         Assert.True(back);
+        Host.Run(1);
+        Assert.Equal(new Vector3(52, 2, 0), Named("Stamper").transform.position);
 
         Place(60);
         Host.Run(1.5f);
@@ -123,11 +132,16 @@ public class LevelPieceTests : GameTest
         Host.Run(2.1f);
         Assert.True(Get<Animator>("Tower").GetBool("FLAME"));
         Assert.DoesNotContain(Host.Objects, g => g.name == "Tear");
+        Assert.Equal(1, Get<AudioSource>("Tower").playCount);
         LineRenderer laser = Get<LineRenderer>("Laser");
         Assert.Equal(0, laser.GetPosition(1).y, 1);
+        Assert.Equal(Named("Laser").transform.position.x, laser.GetPosition(1).x, 1);
         Host.Run(1.5f);
         Assert.False(Get<Animator>("Tower").GetBool("FLAME"));
         Assert.Equal(laser.GetPosition(0), laser.GetPosition(1));
+        Host.Run(1.9f);
+        Assert.True(Get<Animator>("Tower").GetBool("FLAME"));
+        Assert.NotEqual(laser.GetPosition(0), laser.GetPosition(1));
         Place(70);
         Host.Run(3);
         Assert.True(Over);
@@ -138,6 +152,7 @@ public class LevelPieceTests : GameTest
     {
         Play(Enemies);
         GameObject guard = Named("Guard");
+        Object.Instantiate(guard, new Vector3(30, 0), Quaternion.identity);
         Assert.Equal(1, guard.GetComponent<Rigidbody2D>().velocity.x, 1);
         Host.Run(4.5f);
         Assert.True(guard.transform.localScale.x < 0);
@@ -165,6 +180,9 @@ public class LevelPieceTests : GameTest
     {
         Play(Enemies);
         Rigidbody2D bouncer = Get<Rigidbody2D>("Bouncer"), ball = Get<Rigidbody2D>("Ball");
+        Transform holder = new GameObject("Holder").transform;
+        holder.localScale = new Vector3(2, 2, 1);
+        bouncer.transform.SetParent(holder);
         float ballTop = 0, bouncerTop = 0;
         for (int i = 0; i < 150; i++)
         {
@@ -177,8 +195,10 @@ public class LevelPieceTests : GameTest
         bool turned = false;
         for (int i = 0; i < 16; i++) { Host.Run(0.5f); turned |= bouncer.GetComponent<EnemyBouncing>().firstSideAndSpeed < 0; }
         Assert.True(turned);
+        Assert.Equal(1, Mathf.Abs(bouncer.transform.lossyScale.x), 3);
 
         Place(40);
+        Assert.Single(Host.Objects, g => g.name == "LiquidDrop(Clone)" && g.activeSelf && g.transform.parent == null);
         Host.Run(2);
         Assert.True(Over);
         Assert.Contains(Host.Objects, g => g.name == "LiquidDrop(Clone)");
@@ -224,6 +244,8 @@ public class LevelPieceTests : GameTest
         Assert.True(platform.position.x > 23);
         Host.Run(3);
         Assert.True(platform.position.x < 27);
+        Host.Run(6.5f);
+        Assert.True(platform.position.x < 27.5f);
         Place(32, 2.5f);
         Host.Run(0.6f);
         Assert.Equal(RigidbodyType2D.Dynamic, Get<Rigidbody2D>("DropPlatform").bodyType);

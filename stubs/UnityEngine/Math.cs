@@ -118,6 +118,8 @@ namespace UnityEngine
         public const float Rad2Deg = 57.29578f;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Abs(float v) => Math.Abs(v);
+        public static float Min(float a, float b) => Math.Min(a, b);
+        public static float Max(float a, float b) => Math.Max(a, b);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Ceil(float v) => (float)Math.Ceiling(v);
     }
