@@ -3,10 +3,12 @@ using UnityEngine;
 public class EnemyRadar : MonoBehaviour
 {
     private EnemyGuard parentConstructor;
+    private EnemyGuardAnimator guardAnimator;
 
     private void Start()
     {
         parentConstructor = gameObject.GetComponentInParent<EnemyGuard>();
+        guardAnimator = gameObject.GetComponentInParent<EnemyGuardAnimator>();
     }
 
     private void OnTriggerStay2D(Collider2D other)
@@ -18,7 +20,7 @@ public class EnemyRadar : MonoBehaviour
             parentConstructor.directionChasing = _directionTowast;
             parentConstructor.isChasing = true;
             
-            GetComponentInParent<EnemyGuardAnimator>().PlayAnimationChasing();
+            guardAnimator.PlayAnimationChasing();
         }
     }
 
@@ -28,7 +30,7 @@ public class EnemyRadar : MonoBehaviour
         {
             parentConstructor.isChasing = false;
             
-            GetComponentInParent<EnemyGuardAnimator>().PlayAnimationWalk();
+            guardAnimator.PlayAnimationWalk();
         }
     }
     
