@@ -49,7 +49,7 @@ public class ButtonLevel : MonoBehaviour
         PlayerBaseManager.Instance.playerInfo.levelSelected = idButton;
         PlayerBaseManager.Instance.SaveData();
         LoadingScene.Instance.ActiveLoadingUI();
-        SoundEffectManager.Instance.PlaySoundEffect(4,0, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect(SingletonSoundEffect.ButtonEvent,0, 0.5f);
         Time.timeScale = 1f;
         FBManager.Instance.FbLogLevelSelected(PlayerBaseManager.Instance.playerInfo.levelSelected.ToString());
     }

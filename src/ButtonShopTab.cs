@@ -68,6 +68,6 @@ public class ButtonShopTab : MonoBehaviour
             // The blocker moves onto the clicked tab so that tab cannot be pressed again.
             buttonBlocker.transform.position = transform.position;
         }
-        SoundEffectManager.Instance.PlaySoundEffect(4,0,0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect(SingletonSoundEffect.ButtonEvent,0,0.5f);
     }
 }

@@ -190,7 +190,7 @@ public class HudInGame : SpecialComponentBase
         imgKeyIcon.SetActive(false);
         tuttorialShadowPanel.SetActive(false);
         imgKeyIcon.transform.parent = transform;
-        PlayerBaseManager.Instance.tutorials[3] = true;
+        PlayerBaseManager.Instance.tutorials[tutorialIndex.COLLECTED_KEY] = true;
     }
 
     public void TinyTutorial()

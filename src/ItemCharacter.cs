@@ -56,7 +56,7 @@ public class ItemCharacter : MonoBehaviour
 
                 // Owned characters hide the price icon by making it fully transparent rather than
                 // disabling it.
-                iconOfPrice.color = new Color(0f, 0f, 0f, 0f);
+                iconOfPrice.color = Color.clear;
 
                 // The equipped marker is only drawn when this group's stored idCharacterType
                 // matches the tile's index; otherwise an owned tile keeps its previous visuals.
@@ -67,16 +67,14 @@ public class ItemCharacter : MonoBehaviour
                         // The blocker stops the equipped tile from being tapped again.
                         buttonBlocker.SetActive(true);
                         statusOfPrice.text = " ";
-                        // Color takes 0 to 1 components, so 255 is clamped and this gives opaque
-                        // white.
-                        iconEquipted.color = new Color(255, 255, 255, 255);
+                        iconEquipted.color = Color.white;
 
                     }
                     else
                     {
                         buttonBlocker.SetActive(false);
                         statusOfPrice.text = "Unlocked";
-                        iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                        iconEquipted.color = Color.clear;
                     }
                 }
 
@@ -89,8 +87,8 @@ public class ItemCharacter : MonoBehaviour
 
                 statusOfPrice.text = CharacterBaseManager.Instance.
                     characterPref.charactersGroup[idCharacterType].characters[idButton].numberOfPrice.ToString();
-                iconOfPrice.color = new Color(255, 255, 255, 255);
-                iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                iconOfPrice.color = Color.white;
+                iconEquipted.color = Color.clear;
 
                 // Gold and IAP are checked separately; a price of any other type leaves the icon's
                 // sprite unchanged.
@@ -217,14 +215,14 @@ public class ItemCharacter : MonoBehaviour
             {
                 buttonBlocker.SetActive(true);
                 statusOfPrice.text = " ";
-                iconEquipted.color = new Color(255, 255, 255, 255);
+                iconEquipted.color = Color.white;
 
             }
             else
             {
                 buttonBlocker.SetActive(false);
                 statusOfPrice.text = "Unlocked";
-                iconEquipted.color = new Color(0f, 0f, 0f, 0f);
+                iconEquipted.color = Color.clear;
 
             }
         }

@@ -29,6 +29,6 @@ public class ItemIAP : MonoBehaviour
     public void PurchesPack()
     {
         shopContainerConstructor.DisplayGemCollected();
-        soundEffectConstructor.PlaySoundEffect(4,0,0.5f);
+        soundEffectConstructor.PlaySoundEffect(SingletonSoundEffect.ButtonEvent,0,0.5f);
     }
 }

@@ -44,6 +44,6 @@ public class MenuUIController : MonoBehaviour
 
     private void PlayClickSound()
     {
-        SoundEffectManager.Instance.PlaySoundEffect(4, 0, 0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect(SingletonSoundEffect.ButtonEvent, 0, 0.5f);
     }
 }

@@ -167,7 +167,7 @@ public class ResultUIInGameController : MonoBehaviour
 
 
 
-            SoundEffectManager.Instance.PlaySoundEffect(4,1,0.5f);
+            SoundEffectManager.Instance.PlaySoundEffect(SingletonSoundEffect.ButtonEvent,1,0.5f);
         }
     }
 
@@ -190,7 +190,7 @@ public class ResultUIInGameController : MonoBehaviour
     {
         FBManager.Instance.LogLoseLevel();
 
-        SoundEffectManager.Instance.PlaySoundEffect(4,2,0.5f);
+        SoundEffectManager.Instance.PlaySoundEffect(SingletonSoundEffect.ButtonEvent,2,0.5f);
         if (gameOverDialog!=null)
         {
             gameOverDialog.SetActive(true);

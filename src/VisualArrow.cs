@@ -16,8 +16,8 @@ public class VisualArrow : SpecialComponentBase
     protected override void OnPlaying()
     {
         Vector2 v = arrowBody.velocity;
-        // The radians-to-degrees factor; a velocity of (1, 1) gives 45 degrees.
-        float angle = Mathf.Atan2(v.y, v.x) * 57.29578f;
+        // A velocity of (1, 1) gives 45 degrees.
+        float angle = Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg;
         transform.eulerAngles = new Vector3(0, 0, angle);
     }
     void OnEnable()
