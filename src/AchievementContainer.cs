@@ -48,7 +48,7 @@ public class AchievementContainer : MonoBehaviour
                 achievementController.txtDescription.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].descriptionArchieverment;
 
 
-                achievementController.itemType = (AchievementController.TypeOfRequest)AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].itemType;
+                achievementController.itemType = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].itemType;
                 achievementController.numberOfRequest = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfRequest;
                 achievementController.txtRequestNumber.text = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfRequest.ToString();
                 if (!AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].isDone)
@@ -78,7 +78,7 @@ public class AchievementContainer : MonoBehaviour
                 }
                 // Example: 3 collected against a goal of 4 fills 0.75 of the bar.
                 achievementController.imgProgessBar.fillAmount = (AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfCollected / AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfGuiness);
-                achievementController.itemType = (AchievementController.TypeOfRequest)AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].itemType;
+                achievementController.itemType = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].itemType;
                 achievementController.numberOfRequest = AchievementBaseManager.Instance.archievermentPref.InFoCollected[i].numberOfRequest;
 
 

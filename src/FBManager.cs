@@ -70,7 +70,7 @@ public class FBManager : MonoBehaviour
             {"robinhood.adventures.warriors",packageName}
         };
 
-        FB.LogPurchase( (packPriceAmount), (packValueAmount), (eventData) );
+        FB.LogPurchase(packPriceAmount, packValueAmount, eventData);
     }
     public void FbLogLevelUnLocked(string levelUnLocked)
     {

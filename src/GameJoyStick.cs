@@ -33,7 +33,7 @@ public class GameJoyStick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoi
         if(RectTransformUtility.ScreenPointToLocalPointInRectangle(backgroundJoyStick.rectTransform, eventData.position, eventData.pressEventCamera, out pos)) {
             // Width divided by local x keeps the sign of x; after Normalize only the sign counts,
             // giving -1, 0 or 1. An x of exactly 0 stays 0.
-            pos.x = pos.x != 0f ? ((backgroundJoyStick.rectTransform.sizeDelta.x / pos.x)) : 0f;
+            pos.x = pos.x != 0f ? backgroundJoyStick.rectTransform.sizeDelta.x / pos.x : 0f;
 
             inputVector = new Vector3(pos.x, 0f, 0f);
             inputVector.Normalize();

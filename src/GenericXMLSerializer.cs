@@ -19,7 +19,6 @@ public static class GenericXMLSerializer<T> where T : class {
         // A missing key gives an empty string, which makes Deserialize throw.
         var text = PlayerPrefs.GetString(prefKeyParam);
         System.IO.StringReader reader = new System.IO.StringReader(text);
-        var rateLoaded = nodeSerializer.Deserialize(reader) as T;
-        return (T)System.Convert.ChangeType(rateLoaded, typeof(T));
+        return nodeSerializer.Deserialize(reader) as T;
     }
 }

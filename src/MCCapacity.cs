@@ -400,7 +400,7 @@ public class MCCapacity : SpecialComponentBase
                     // Frozen on win so the celebration effect plays in place.
                     mcBody.bodyType = RigidbodyType2D.Static;
                     StopSpeed();
-                    GameObject fxCloseParty = Instantiate(FXManager.Instance.fxGroup[0].fxFile[6].fxCore, transform.position, transform.rotation)as GameObject;
+                    GameObject fxCloseParty = Instantiate(FXManager.Instance.fxGroup[0].fxFile[6].fxCore, transform.position, transform.rotation);
                     fxCloseParty.transform.localScale = transform.localScale;
                 }    
             break;
@@ -499,20 +499,20 @@ public class MCCapacity : SpecialComponentBase
     {
         if(!GameController.Instance.isGravityNegative)
         {
-            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,0f)) as GameObject;
+            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,0f));
         }    
         else
         {
             // Effects are rotated 180 degrees under flipped gravity to stay upright relative to
             // the floor.
-            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,180f))as GameObject;
+            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,180f));
         }    
     }
 
     void InsertFXRoll()
     {
         // Parented to the hero so the roll follows the jump.
-        GameObject fxRoll = Instantiate(FXManager.Instance.fxGroup[0].fxFile[5].fxCore, this.transform)as GameObject;
+        GameObject fxRoll = Instantiate(FXManager.Instance.fxGroup[0].fxFile[5].fxCore, this.transform);
     }
 
     //control mc character active
@@ -522,7 +522,7 @@ public class MCCapacity : SpecialComponentBase
         {
             // Picks the skeleton equipped for this hero type and parents it, so it moves and flips
             // with the hero.
-            GameObject newCharacter = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonPlayer, transform)as GameObject;
+            GameObject newCharacter = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonPlayer, transform);
         }     
     }
 
@@ -530,7 +530,7 @@ public class MCCapacity : SpecialComponentBase
     {
         if(idCharacterType == GameMatchManager.Instance.idCharacterTypeActive)
         {
-            GameObject newRagdoll = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonRagdoll,transform.position,transform.rotation)as GameObject;
+            GameObject newRagdoll = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonRagdoll,transform.position,transform.rotation);
         }   
     }
 

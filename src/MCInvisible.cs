@@ -91,11 +91,11 @@ public class MCInvisible : SpecialComponentBase
         GameObject fxInvi;
         if(!GameController.Instance.isGravityNegative)
         {
-            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,0f))as GameObject;
+            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,0f));
         }  
         else
         {
-            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,180f))as GameObject;
+            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,180f));
         }    
         SoundEffectManager.Instance.PlaySoundEffect(1,1, 0.5f);
     }

@@ -19,7 +19,7 @@ public class TutorialWall : MonoBehaviour
             }
             // Subscribed even when the wall starts hidden; the handler only deactivates, so a
             // later ENDPUSH_TUTORIAL is harmless.
-            GenericDelegate<MCEventState.MC_STATE>.EventDelegate += new GenericDelegate<MCEventState.MC_STATE>.IndefiniteDelegate(InteracableObject);
+            GenericDelegate<MCEventState.MC_STATE>.EventDelegate += InteracableObject;
         }
 
     }
@@ -39,8 +39,7 @@ public class TutorialWall : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Unsubscribing by a new delegate of the same method still removes it; without this the
-        // static event keeps a reference to a destroyed wall.
-        GenericDelegate<MCEventState.MC_STATE>.EventDelegate -= new GenericDelegate<MCEventState.MC_STATE>.IndefiniteDelegate(InteracableObject);
+        // Without this the static event keeps a reference to a destroyed wall.
+        GenericDelegate<MCEventState.MC_STATE>.EventDelegate -= InteracableObject;
     }
 }
