@@ -78,14 +78,12 @@ public class AdsManager : MonoBehaviour
     IEnumerator DelayLoadAds()
     {
         yield return new WaitForSecondsRealtime(.5f);
-        string idamob = string.Empty;
-        idamob = RemoteSettings.GetString("IDBanner", bannerID);
-        string IDFull = string.Empty;
-        IDFull = RemoteSettings.GetString("IDInterstitial", interstitiadlID);
+        string IDBanner = RemoteSettings.GetString("IDBanner", bannerID);
+        string IDFull = RemoteSettings.GetString("IDInterstitial", interstitiadlID);
         string IDReward = RemoteSettings.GetString("IDVideo", videoRewardID);
-        if (idamob != string.Empty)
+        if (IDBanner != string.Empty)
         {
-            bannerID = idamob;
+            bannerID = IDBanner;
         }
         if (IDFull != string.Empty)
         {

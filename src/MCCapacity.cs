@@ -499,20 +499,20 @@ public class MCCapacity : SpecialComponentBase
     {
         if(!GameController.Instance.isGravityNegative)
         {
-            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,0f));
+            Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,0f));
         }    
         else
         {
             // Effects are rotated 180 degrees under flipped gravity to stay upright relative to
             // the floor.
-            GameObject fxMC = Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,180f));
+            Instantiate(fxOfMC, transform.position, Quaternion.Euler(0f,0f,180f));
         }    
     }
 
     void InsertFXRoll()
     {
         // Parented to the hero so the roll follows the jump.
-        GameObject fxRoll = Instantiate(FXManager.Instance.fxGroup[0].fxFile[5].fxCore, this.transform);
+        Instantiate(FXManager.Instance.fxGroup[0].fxFile[5].fxCore, this.transform);
     }
 
     //control mc character active
@@ -522,7 +522,7 @@ public class MCCapacity : SpecialComponentBase
         {
             // Picks the skeleton equipped for this hero type and parents it, so it moves and flips
             // with the hero.
-            GameObject newCharacter = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonPlayer, transform);
+            Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonPlayer, transform);
         }     
     }
 
@@ -530,7 +530,7 @@ public class MCCapacity : SpecialComponentBase
     {
         if(idCharacterType == GameMatchManager.Instance.idCharacterTypeActive)
         {
-            GameObject newRagdoll = Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonRagdoll,transform.position,transform.rotation);
+            Instantiate(CharacterBaseManager.Instance.characterCore[idCharacterType].characters[CharacterBaseManager.Instance.characterPref.charactersGroup[idCharacterType].idCharacterEquipted].skeletonRagdoll,transform.position,transform.rotation);
         }   
     }
 

@@ -61,11 +61,11 @@ public class MCFootBox : MonoBehaviour
     {
         if(!GameController.Instance.isGravityNegative)
         {
-            GameObject fxHitGround = Instantiate(FXManager.Instance.fxGroup[0].fxFile[3].fxCore, transform.position, Quaternion.Euler(0f,0f,0f));
+            Instantiate(FXManager.Instance.fxGroup[0].fxFile[3].fxCore, transform.position, Quaternion.Euler(0f,0f,0f));
         }    
         else
         {
-            GameObject fxHitGround = Instantiate(FXManager.Instance.fxGroup[0].fxFile[3].fxCore, transform.position, Quaternion.Euler(0f,0f,180f));
+            Instantiate(FXManager.Instance.fxGroup[0].fxFile[3].fxCore, transform.position, Quaternion.Euler(0f,0f,180f));
         }      
     }
 

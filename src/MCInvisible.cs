@@ -88,14 +88,13 @@ public class MCInvisible : SpecialComponentBase
     void InsertFXInvisible()
     {
         // Spawned at the hero root rather than this skeleton.
-        GameObject fxInvi;
         if(!GameController.Instance.isGravityNegative)
         {
-            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,0f));
+            Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,0f));
         }  
         else
         {
-            fxInvi = Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,180f));
+            Instantiate(FXManager.Instance.fxGroup[0].fxFile[0].fxCore, parentConstructor.transform.position, Quaternion.Euler(0f,0f,180f));
         }    
         SoundEffectManager.Instance.PlaySoundEffect(1,1, 0.5f);
     }
