@@ -25,7 +25,7 @@ public class EnemyBouncing : SpecialComponentBase
 
         if (firstSideAndSpeed < 0)
         {
-            transform.localScale = new Vector3(-transform.localScale.x,transform.localScale.y);;
+            transform.localScale = new Vector3(-transform.localScale.x,transform.localScale.y);
         }
     }
     protected override void OnPlaying()
